@@ -121,7 +121,7 @@ namespace Lorvivo.AmalgamationTool
                     // down. Each wrapper must have exactly one child element, or the merge fails.
                     // Only A's wrapper start tags are written, so the output keeps A's wrappers
                     // and ignores B's.
-                    string startsWith = _elementIdentityStrategyProvider.Root;
+                    string startsWith = _elementIdentityStrategyProvider?.Root;
                     if (startsWith != null)
                     {
                         while (elementA.Name.LocalName != startsWith)
@@ -187,7 +187,7 @@ namespace Lorvivo.AmalgamationTool
             IElementEqualityStrategy equalityStrategy = GetEquality(elementA);
             if (!equalityStrategy.CompareAttributes(elementA.Attributes(), elementB.Attributes()))
             {
-                AddError(new EqualityError(elementA, elementA, string.Format("Element attributes are not equal")));
+                AddError(new EqualityError(elementA, elementB, string.Format("Element attributes are not equal")));
             }
 
             EmitStartElementAndAttributes(elementA, writer);
@@ -300,11 +300,12 @@ namespace Lorvivo.AmalgamationTool
         }
         
         /// <summary>
-        /// When no strategy is registered for the element's path, the default comparison is used.
+        /// When no strategy (or no provider) is registered for the element's path, the default
+        /// comparison is used.
         /// </summary>
         private IElementEqualityStrategy GetEquality(XElement element)
         {
-            IElementEqualityStrategy strategy = _elementEqualityStrategyProvider.GetEqualityStrategy(element.GetXPath());
+            IElementEqualityStrategy strategy = _elementEqualityStrategyProvider?.GetEqualityStrategy(element.GetXPath());
             if (strategy == null)
             {
                 strategy = new DefaultElementEqualityStrategy();
@@ -380,7 +381,7 @@ namespace Lorvivo.AmalgamationTool
                 elementWithParent = elementWithParent.Parent;
             }
 
-            IElementIdentityStrategy strategy = _elementIdentityStrategyProvider.GetIdentityStrategy(fullXPath);
+            IElementIdentityStrategy strategy = _elementIdentityStrategyProvider?.GetIdentityStrategy(fullXPath);
             if (strategy != null)
             {
                 return strategy.CreateIdentity(element);

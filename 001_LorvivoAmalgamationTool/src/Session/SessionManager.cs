@@ -111,11 +111,11 @@ namespace Lorvivo.AmalgamationTool.Session
             {
                 List<string> temporaryFiles = new List<string>();
 
-                // The stack built from the ascending list pops the largest first. Reversing the
-                // rest makes the smallest pop next.
+                // The stack built from the ascending list pops the largest first. Rebuilding the
+                // stack from the rest reverses it, so the smallest pops next.
                 Stack<FileInfo> fileInfoStack = new Stack<FileInfo>(fileInfoList);
                 FileInfo fileInfoA = fileInfoStack.Pop();
-                fileInfoStack = new Stack<FileInfo>(fileInfoStack.Reverse());
+                fileInfoStack = new Stack<FileInfo>(fileInfoStack);
 
                 while (fileInfoStack.Count > 0)
                 {

@@ -24,7 +24,7 @@ namespace Lorvivo.AmalgamationTool
 	/// Single controller for the application: it starts up services and the main form, reports
 	/// messages to the user, and counts errors and warnings during an amalgamation.
 	/// </summary>
-	internal sealed class ApplicationController : IUserNotify, IAmalgamationErrorHandler, IDisposable
+	internal sealed class ApplicationController : IUserNotify, IAmalgamationErrorHandler, IErrorNotifyService, IDisposable
 	{
 		private TraceSource _trace;
 		private static ApplicationController _instance;
@@ -71,6 +71,9 @@ namespace Lorvivo.AmalgamationTool
 
 			// register the service that will collect the errors
 			ServiceLocator.Instance.RegisterService(typeof(IAmalgamationErrorHandler), this);
+
+			// register the service that shows the exceptions of failing actions
+			ServiceLocator.Instance.RegisterService(typeof(IErrorNotifyService), this);
 			
 			// register the TraceService type
 			ServiceLocator.Instance.RegisterService(typeof(ITraceService), typeof(TraceService));
@@ -370,7 +373,7 @@ namespace Lorvivo.AmalgamationTool
 		public void AddError(IAmalgamationError error)
 		{
 			// Every level below Error, whatever it is, is counted as a warning.
-			if (error.ErrorLevel >= AmalgamationErrorLevel.Error)
+			if (error.ErrorLevel >= ErrorLevel.Error)
 			{
 				_errorCount++;
 			}
@@ -388,6 +391,15 @@ namespace Lorvivo.AmalgamationTool
 			{
 				AddError(error);
 			}
+		}
+
+		#endregion
+
+		#region IErrorNotifyService Members
+
+		public void NotifyError(Exception error)
+		{
+			ErrorDialog.ShowError(error);
 		}
 
 		#endregion

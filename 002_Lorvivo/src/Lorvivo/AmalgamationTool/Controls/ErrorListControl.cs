@@ -110,8 +110,8 @@ namespace Lorvivo.AmalgamationTool.Controls
 					// Instance Path (Location)
 					sb.Append(WrapAsCsv(error.InstancePath));
 
-					// Conditions (OR'd and AND'd) in next columns
-					var conditions = error.InstancePath.Split('[');
+					// Conditions (OR'd and AND'd) in next columns; XML and schema errors have no path
+					var conditions = (error.InstancePath ?? string.Empty).Split('[');
 					if (conditions.Count() > 1)
 					{
 						for (int i = 1; i < conditions.Length; i++)
@@ -148,8 +148,8 @@ namespace Lorvivo.AmalgamationTool.Controls
 		private static string WrapAsCsv(object value)
 		{
 			// Quotes are doubled and every field is wrapped in quotes, so commas and quotes in
-			// values stay inside one field.
-			var s = value.ToString().Replace("\"", "\"\"");
+			// values stay inside one field. A null value is written as an empty field.
+			var s = Convert.ToString(value).Replace("\"", "\"\"");
 			return "\"" + s + "\",";
 		}
 
