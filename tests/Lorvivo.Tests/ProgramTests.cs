@@ -59,9 +59,10 @@ namespace Lorvivo.Tests
                 Assert.StartsWith("Merging file2.xml (", log[0]);
                 Assert.StartsWith("Amalgamated file2.xml and file1.xml", log[1]);
                 Assert.Equal("Complete: 0 errors; 0 warnings", log.Last());
-                var husids = XDocument.Load(output).Root.Elements("Student").Select(s => (string)s.Element("HUSID")).OrderBy(h => h);
+                var merged = XDocument.Load(output).Root;
+                var husids = merged.Elements("Student").Select(s => (string)s.Element("HUSID")).OrderBy(h => h);
                 Assert.Equal(new[] { "1000000000001", "1000000000002", "1000000000003" }, husids);
-                Assert.Equal(2, XDocument.Load(output).Root.Elements("Module").Count());
+                Assert.Equal(2, merged.Elements("Module").Count());
             });
         }
 
