@@ -124,7 +124,7 @@ namespace Lorvivo.AmalgamationTool
                     string startsWith = _elementIdentityStrategyProvider?.Root;
                     if (startsWith != null)
                     {
-                        while (elementA.Name.LocalName != startsWith)
+                        while (elementA.Name.ToString() != startsWith)
                         {
                             _amalgamatorStackA.Push(elementA);
                             EmitStartElementAndAttributes(_amalgamatorStackA.Peek().Element, writer);
@@ -135,7 +135,7 @@ namespace Lorvivo.AmalgamationTool
                             elementA = elementA.Elements().First();
                         }
 
-                        while (elementB.Name.LocalName != startsWith)
+                        while (elementB.Name.ToString() != startsWith)
                         {
                             _amalgamatorStackB.Push(elementB);
                             if (elementB.Elements().Count() != 1)
@@ -314,12 +314,12 @@ namespace Lorvivo.AmalgamationTool
         }
 
         /// <summary>
-        /// The element is written with its local name only, so its namespace is not carried over.
-        /// Attributes keep their namespace.
+        /// The element is written in its own namespace, so a copied namespace declaration agrees
+        /// with it. Attributes keep their namespace.
         /// </summary>
         private void EmitStartElementAndAttributes(XElement element, XmlWriter writer)
         {
-            writer.WriteStartElement(element.Name.LocalName);
+            writer.WriteStartElement(element.Name.LocalName, element.Name.NamespaceName);
 
             foreach (XAttribute attribute in element.Attributes())
             {

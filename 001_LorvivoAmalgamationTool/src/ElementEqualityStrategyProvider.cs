@@ -52,10 +52,9 @@ namespace Lorvivo.AmalgamationTool
                         "The XPath attributes of all equality strategies must have a common root segment"));
             }
 
-            // The map key is the path exactly as given, while lookups build keys joined with
-            // single slashes and no leading slash, so only paths written in that form can be
-            // found.
-            _equalityMap[xpath] = strategy;
+            // The map key is the segments joined with single slashes and no leading slash, the
+            // form in which lookups build their keys.
+            _equalityMap[string.Join("/", segments)] = strategy;
         }
 
         public void RegisterStrategy(string xpath, string strategyTypename)

@@ -56,8 +56,8 @@ namespace Lorvivo.AmalgamationTool
                         "The XPath attributes of all identity strategies must have a common root segment"));
             }
 
-            // A repeated path replaces the earlier strategy.
-            _identityMap[xpath] = strategy;
+            // Keyed as lookups build their keys; a repeated path replaces the earlier strategy.
+            _identityMap[string.Join("/", segments)] = strategy;
         }
 
         public void RegisterStrategy(string xpath, string strategyTypename)

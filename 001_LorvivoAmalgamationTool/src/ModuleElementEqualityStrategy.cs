@@ -115,17 +115,15 @@ namespace Lorvivo.AmalgamationTool
                 var value1 = item1.Value;
                 int value2;
 
-                // Only keys present in both tables are checked.
-                if (table2.TryGetValue(key, out value2))
+                // A key missing from B, or with another total, makes the modules differ.
+                if (!table2.TryGetValue(key, out value2) || (value1 != value2))
                 {
-                    if (value1 != value2)
-                    {
-                        return false;
-                    }
+                    return false;
                 }
             }
 
-            return true;
+            // Every key of A is in B, so equal counts mean B has no key of its own.
+            return table1.Count == table2.Count;
         }
     }
 }

@@ -63,13 +63,11 @@ namespace Lorvivo.AmalgamationTool
                     errors.Add(error);
                 }
 
-                // error holds only this member's result, because it is reset each pass, so a
-                // mismatch is only tested when both sides are well formed.
-                if ((error == null) &&
+                // A mismatch is only tested while every member so far is well formed, so errors
+                // already collected are always reported below.
+                if (!errors.Any() &&
                     !Equals(members1[0].Value, members2[0].Value))
                 {
-                    // Returning here on a mismatch skips reporting any errors already collected
-                    // for earlier members.
                     return false;
                 }
             }
@@ -103,9 +101,8 @@ namespace Lorvivo.AmalgamationTool
             {
                 return 0;
             }
-            // _memberValues is never filled or null here, so the hash is that of the dictionary
-            // instance.
-            return _memberValues.GetHashCode();
+            // Equal identities hold the same member values, so the hash is taken from those.
+            return _strategy.IdentityMembers.Aggregate(0, (hash, member) => (hash * 397) ^ (Element.Element(member)?.Value ?? string.Empty).GetHashCode());
         }
     }
 }

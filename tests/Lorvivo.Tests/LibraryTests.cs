@@ -5,13 +5,16 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using Lorvivo.AmalgamationTool;
+using Lorvivo.AmalgamationTool.Configuration;
 using Lorvivo.AmalgamationTool.Controls;
 using Lorvivo.AmalgamationTool.Errors;
 using Lorvivo.AmalgamationTool.Exceptions;
 using Lorvivo.AmalgamationTool.Framework.Services;
 using Lorvivo.AmalgamationTool.Misc;
 using Lorvivo.AmalgamationTool.Schema;
+using Lorvivo.AmalgamationTool.Sets;
 using Lorvivo.AmalgamationTool.Telemetry;
 using Xunit;
 
@@ -76,6 +79,19 @@ namespace Lorvivo.Tests
         }
 
         [Fact]
+        public void DefaultNamespace_IsKeptOnTheMergedElementsAndMatchedByExpandedPaths()
+        {
+            var identity = new ElementIdentityStrategyProvider();
+            identity.RegisterStrategy("{urn:x}Root/{urn:x}Item", new SimpleElementIdentityStrategy(new[] { "{urn:x}ID" }));
+            Register(identity, null);
+
+            var merged = Merge("<Root xmlns=\"urn:x\"><Item><ID>1</ID></Item><Item><ID>2</ID></Item></Root>", "<Root xmlns=\"urn:x\"><Item><ID>2</ID></Item></Root>");
+
+            Assert.Equal(new[] { "1", "2" }, merged.Elements(XName.Get("Item", "urn:x")).Select(i => i.Value));
+            Assert.Empty(_errors.Errors);
+        }
+
+        [Fact]
         public void UnequalAttributes_AreReportedAgainstBothFiles()
         {
             Merge("<Root kind=\"x\" />", "<Root kind=\"y\" />");
@@ -98,8 +114,10 @@ namespace Lorvivo.Tests
         public void SimpleIdentity_MatchesOnItsMembersAndFailsWhenOneIsMissing()
         {
             var identity = new ElementIdentityStrategyProvider();
-            identity.RegisterStrategy("Root/Item", new SimpleElementIdentityStrategy(new[] { "ID" }));
+            var strategy = new SimpleElementIdentityStrategy(new[] { "ID" });
+            identity.RegisterStrategy("Root/Item", strategy);
             Register(identity, new ElementEqualityStrategyProvider());
+            Assert.Equal(strategy.CreateIdentity(XElement.Parse("<Item><ID>1</ID></Item>")).GetHashCode(), strategy.CreateIdentity(XElement.Parse("<Item><ID>1</ID></Item>")).GetHashCode());
 
             var merged = Merge("<Root><Item><ID>1</ID></Item><Item><ID>2</ID></Item></Root>", "<Root><Item><ID>2</ID></Item><Item><ID>3</ID></Item></Root>");
             Assert.Equal(new[] { "1", "3", "2" }, merged.Elements("Item").Select(i => i.Element("ID").Value));
@@ -120,8 +138,19 @@ namespace Lorvivo.Tests
 
             Assert.True(strategy.CompareChildren(module(subject("G100", 40, 1) + subject("G100", 60, 1)), module(subject("G100", 100, 1))));
             Assert.False(strategy.CompareChildren(module(subject("G100", 100, 1)), module(subject("G100", 90, 1) + subject("G200", 10, 1))));
-            // A subject on one side only is not compared.
-            Assert.True(strategy.CompareChildren(module(subject("G100", 100, 1)), module(subject("G100", 100, 1) + subject("G200", 10, 1))));
+            // A subject on one side only makes the modules differ.
+            Assert.False(strategy.CompareChildren(module(subject("G100", 100, 1)), module(subject("G100", 100, 1) + subject("G200", 10, 1))));
+            Assert.False(strategy.CompareChildren(module(subject("G100", 100, 1) + subject("G200", 10, 1)), module(subject("G100", 100, 1))));
+        }
+
+        [Fact]
+        public void Vennomatic_KeepsAnUnpairedDuplicateOfB()
+        {
+            var venn = new Vennomatic<string>(new[] { "x" }, new[] { "x", "x" });
+            venn.Initialise();
+
+            Assert.Single(venn.AAndB);
+            Assert.Equal(new[] { "x" }, venn.BNotA);
         }
 
         [Fact]
@@ -134,11 +163,27 @@ namespace Lorvivo.Tests
             Assert.Same(ignoreCase, equality.GetEqualityStrategy("Wrapper/Institution/Student/SURNAME"));
             Assert.Null(equality.GetEqualityStrategy("Institution/Student/FNAMES"));
             Assert.Throws<ConfigurationErrorsException>(() => equality.RegisterStrategy("Return/Module", ignoreCase));
+            equality.RegisterStrategy("/Institution//Module/", ignoreCase);
+            Assert.Same(ignoreCase, equality.GetEqualityStrategy("Institution/Module"));
             Assert.True(ignoreCase.CompareValues("McDonald", "MCDONALD"));
 
             var identity = new ElementIdentityStrategyProvider();
-            identity.RegisterStrategy("Institution/Module", new SimpleElementIdentityStrategy(new[] { "MODID" }));
+            var modid = new SimpleElementIdentityStrategy(new[] { "MODID" });
+            identity.RegisterStrategy("/Institution/Module", modid);
+            Assert.Same(modid, identity.GetIdentityStrategy("Institution/Module"));
             Assert.IsType<DefaultElementIndentityStrategy>(identity.GetIdentityStrategy("Institution/Student"));
+        }
+
+        [Fact]
+        public void Configuration_ReadsAnIdentityTypeNameAsWritten()
+        {
+            var file = Path.Combine(_folder, "app.config");
+            File.WriteAllText(file, "<configuration><configSections><section name=\"Amalgamation\" type=\"Lorvivo.AmalgamationTool.Configuration.AmalgamationSection, LorvivoAmalgamationTool\" /></configSections>"
+                + "<Amalgamation><Strategies><Item XPath=\"Institution/Student\"><Identity TypeName=\"DefaultElementIndentityStrategy\" /></Item></Strategies></Amalgamation></configuration>");
+            var configuration = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = file }, ConfigurationUserLevel.None);
+
+            var item = ((AmalgamationSection)configuration.GetSection("Amalgamation")).Strategies.Cast<Item>().Single();
+            Assert.Equal("DefaultElementIndentityStrategy", item.Identity.TypeName);
         }
 
         [Fact]
@@ -163,6 +208,12 @@ namespace Lorvivo.Tests
                 manager.CheckForUpdates();
                 Assert.True(File.Exists(Path.Combine(cache, "C13051.xsd")));
                 Assert.Contains(manager.SchemaSet.GlobalElements.Names.Cast<System.Xml.XmlQualifiedName>(), n => n.Name == "Institution");
+                using (var reader = System.Xml.XmlReader.Create(Path.Combine(cache, "state.xml")))
+                {
+                    var state = ((SchemaManagerState)new XmlSerializer(typeof(SchemaManagerState)).Deserialize(reader)).SchemaStates.Single();
+                    Assert.Equal(DateTimeKind.Utc, state.LastSuccessfulConnection.Kind);
+                }
+                Assert.Equal(File.ReadAllBytes(xsd), new SchemaWebClient(default(DateTime)).DownloadData(new Uri(xsd)));
 
                 manager = new SchemaManager { Name = name, UpdateUris = new List<Uri> { new Uri(Path.Combine(_folder, "missing.xsd")) } };
                 var ex = Assert.Throws<Exception>(() => manager.CheckForUpdates());

@@ -1,10 +1,13 @@
 using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Lorvivo.AmalgamationTool;
+using Lorvivo.AmalgamationTool.Controls;
 using Xunit;
 using static Lorvivo.Tests.AppHarness;
 
@@ -172,6 +175,25 @@ namespace Lorvivo.Tests
                 Assert.Contains("Fatal Error: Input file is not valid according to schema", Rows(f, "_logControl"));
                 Assert.Equal("invalid.xml", Rows(f, "_errorTabPage").Single());
             });
+        }
+
+        [Fact]
+        public void ListControls_CreatedAndDisposedInTheDesigner_DoNotThrow()
+        {
+            var runtime = LicenseManager.CurrentContext;
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            try
+            {
+                OnUiThread(() =>
+                {
+                    new FileListControl().Dispose();
+                    new LogControl().Dispose();
+                });
+            }
+            finally
+            {
+                LicenseManager.CurrentContext = runtime;
+            }
         }
 
         [Fact]

@@ -535,7 +535,6 @@ namespace Lorvivo.AmalgamationTool.Configuration {
         /// </summary>
         [System.CodeDom.Compiler.GeneratedCodeAttribute("ConfigurationSectionDesigner.CsdFileGenerator", "2.0.1.7")]
         [global::System.ComponentModel.Description("The TypeName.")]
-        [global::System.ComponentModel.TypeConverterAttribute(typeof(global::System.Configuration.TypeNameConverter))]
         [global::System.Configuration.ConfigurationPropertyAttribute("TypeName", IsRequired=false, IsKey=false, IsDefaultCollection=false)]
         public virtual string TypeName {
             get {

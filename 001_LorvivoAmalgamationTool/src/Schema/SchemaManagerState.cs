@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -162,9 +163,9 @@ namespace Lorvivo.AmalgamationTool.Schema
                 }
                 else if (reader.Name == "LastSuccessfulConnection")
                 {
-                    // Written with the round-trip "O" format; DateTime.Parse reads it back and
+                    // Written with the round-trip "O" format; RoundtripKind reads it back and
                     // keeps the kind.
-                    _lastSuccessfulConnection = DateTime.Parse(reader.ReadElementContentAsString());
+                    _lastSuccessfulConnection = DateTime.Parse(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 }
                 else if (reader.Name == "LastConnectionResult")
                 {
@@ -172,7 +173,7 @@ namespace Lorvivo.AmalgamationTool.Schema
                 }
                 else if (reader.Name == "LastUpdate")
                 {
-                    _lastUpdate = DateTime.Parse(reader.ReadElementContentAsString());
+                    _lastUpdate = DateTime.Parse(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 }
                 else
                 {

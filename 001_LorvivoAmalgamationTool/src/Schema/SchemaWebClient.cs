@@ -25,7 +25,8 @@ namespace Lorvivo.AmalgamationTool.Schema
 
         protected override WebRequest GetWebRequest(Uri address)
         {
-            HttpWebRequest httpWebRequest = base.GetWebRequest(address) as HttpWebRequest;
+            WebRequest request = base.GetWebRequest(address);
+            HttpWebRequest httpWebRequest = request as HttpWebRequest;
             if (httpWebRequest != null)
             {
                 // A default LocalDateTime is still sent, as the earliest possible date, so the
@@ -33,12 +34,13 @@ namespace Lorvivo.AmalgamationTool.Schema
                 httpWebRequest.IfModifiedSince = _localDateTime;
             }
 
-            return httpWebRequest;
+            return request;
         }
 
         protected override WebResponse GetWebResponse(WebRequest request)
         {
-            HttpWebResponse httpWebResponse = base.GetWebResponse(request) as HttpWebResponse;
+            WebResponse response = base.GetWebResponse(request);
+            HttpWebResponse httpWebResponse = response as HttpWebResponse;
 
             if (httpWebResponse != null)
             {
@@ -48,7 +50,7 @@ namespace Lorvivo.AmalgamationTool.Schema
                 _remoteStatusCode = httpWebResponse.StatusCode;
             }
 
-            return httpWebResponse;
+            return response;
         }
     }
 }

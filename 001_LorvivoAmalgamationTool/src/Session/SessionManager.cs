@@ -149,14 +149,15 @@ namespace Lorvivo.AmalgamationTool.Session
                     }
                     catch(System.Exception)
                     {
+                        temporaryFiles.ForEach(File.Delete);
                         throw;
                     }
 
                     fileInfoA = new FileInfo(outputFile);
                 }
 
-                // Temp files are deleted only after every merge succeeds. A failure leaves them on
-                // disk.
+                // Temp files are deleted here once every merge succeeds; a failure deletes them
+                // before it is rethrown.
                 foreach (var item in temporaryFiles)
                 {
                     NotifyUser($"Deleting temporary file: {item}");

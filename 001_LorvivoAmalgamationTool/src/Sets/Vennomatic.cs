@@ -72,13 +72,10 @@ namespace Lorvivo.AmalgamationTool.Sets
                 }
             }
 
-            // What remains in B is unmatched. This check uses object equality, not the delegate.
+            // What remains in B is unmatched, even where it equals an A already paired.
             foreach (var b in _b)
             {
-                if (!_a.Contains(b))
-                {
-                    _bNotA.Add(b);
-                }
+                _bNotA.Add(b);
             }
         }
 

@@ -242,9 +242,9 @@ namespace Lorvivo.AmalgamationTool
 			var updateUris = new List<Uri>();
 			foreach (SchemaLocation schema in AmalgamationSection.Instance.Schemas)
 			{
-				// An existing local path is made absolute and turned into a file URI; anything
-				// else must already parse as a URI or the constructor throws.
-				if (File.Exists(schema.UpdateUri))
+				// An existing local path, or anything that is not an absolute URI, is made absolute
+				// and turned into a file URI.
+				if (File.Exists(schema.UpdateUri) || !Uri.TryCreate(schema.UpdateUri, UriKind.Absolute, out _))
 				{
 					updateUris.Add(new Uri(Path.GetFullPath(schema.UpdateUri)));
 				}

@@ -19,8 +19,8 @@ namespace AmalgamationTool.Framework.Actions
 			_action = action;
 			_control.Click += OnControlClick;
 			_control.Enabled = _action.Enabled;
-			// The action keeps a reference to this wrapper through this subscription, and
-			// disposing never removes it.
+			// The action keeps a reference to this wrapper through this subscription until it is
+			// disposed.
 			_action.EnabledChanged += OnActionEnabledChanged;
 		}
 
@@ -39,9 +39,10 @@ namespace AmalgamationTool.Framework.Actions
 		{
 			if (disposing)
 			{
-				// Only the click handler is detached, so the item stops running the action after
-				// disposal.
+				// Both handlers are detached, so the item stops running the action after disposal
+				// and the action no longer keeps this wrapper.
 				_control.Click -= OnControlClick;
+				_action.EnabledChanged -= OnActionEnabledChanged;
 			}
 		}
 

@@ -51,8 +51,11 @@ namespace Lorvivo.AmalgamationTool.Controls
 				}
 
 				// Unsubscribes so the long-lived session manager does not keep this control alive
-				// after disposal.
-				_sessionManager.InputFilesChanged -= InputFilesChanged;
+				// after disposal; in the designer there is none.
+				if (_sessionManager != null)
+				{
+					_sessionManager.InputFilesChanged -= InputFilesChanged;
+				}
 				_listView.DragDrop -= ListViewDragDrop;
 				_listView.DragEnter -= ListViewDragEnter;
 			}

@@ -47,7 +47,10 @@ namespace Lorvivo.AmalgamationTool.Controls
 					components.Dispose();
 				}
 
-				_sessionManager.InputFilesChanged -= InputFilesChanged;
+				if (_sessionManager != null)
+				{
+					_sessionManager.InputFilesChanged -= InputFilesChanged;
+				}
 			}
 
 			base.Dispose(disposing);
