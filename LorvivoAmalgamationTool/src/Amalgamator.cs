@@ -250,11 +250,10 @@ namespace Lorvivo.AmalgamationTool
             List<XElement> setA = containerA.GetElementsByName(name);
             List<XElement> setB = containerB.GetElementsByName(name);
 
-            Vennomatic<XElement> venn = null;
             // Both sides are matched by identity. If no identity strategy exists for the path,
             // both identities are null and compare equal. Each A element then pairs with the next
             // unmatched B element in document order.
-            venn = new Vennomatic<XElement>(setA, setB, (a, b) =>
+            var venn = new Vennomatic<XElement>(setA, setB, (a, b) =>
             {
                 return Equals(GetIdentity(a), GetIdentity(b));
             });
@@ -351,7 +350,6 @@ namespace Lorvivo.AmalgamationTool
                 _elementEqualityStrategyProvider != null)
             {
                 IElementEqualityStrategy comparator = _elementEqualityStrategyProvider.GetEqualityStrategy(elementA.GetXPath());
-                IElementEqualityStrategy comparatorB = _elementEqualityStrategyProvider.GetEqualityStrategy(elementB.GetXPath());
                 if (comparator == null)
                 {
                     comparator = new DefaultElementEqualityStrategy();

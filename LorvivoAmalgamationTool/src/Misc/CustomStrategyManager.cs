@@ -86,9 +86,7 @@ namespace Lorvivo.AmalgamationTool.Misc
         /// </summary>
         Type GetStrategyType(string typename)
         {
-            Type strategyType = null;
-
-            strategyType = Type.GetType(typename);
+            Type strategyType = Type.GetType(typename);
 
             if (strategyType == null)
             {

@@ -10,6 +10,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Lorvivo.AmalgamationTool.Exceptions;
 using Lorvivo.AmalgamationTool.Framework.Services;
+using Lorvivo.AmalgamationTool.Tracing.Library;
 
 namespace Lorvivo.AmalgamationTool.Schema
 {
@@ -369,6 +370,6 @@ namespace Lorvivo.AmalgamationTool.Schema
         /// </summary>
         SchemaManagerState _state = new SchemaManagerState();
 
-        readonly System.Diagnostics.TraceSource _trace = ServiceLocator.Instance.SafeInvoke<ITraceService, System.Diagnostics.TraceSource>(s => s["SchemaManager"]);
+        readonly System.Diagnostics.TraceSource _trace = ServiceLocator.Instance.SafeInvoke<ITraceService, System.Diagnostics.TraceSource>(s => s[TraceSources.SchemaManagerSource]);
     }
 }

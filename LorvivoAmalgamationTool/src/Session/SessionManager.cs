@@ -134,18 +134,18 @@ namespace Lorvivo.AmalgamationTool.Session
                     }
 
                     NotifyUser($"Merging {fileInfoA.Name} ({fileInfoA.Length}) and {fileInfoB.Name} ({fileInfoB.Length}) to {outputFile}");
-                    Amalgamator manager = new Amalgamator();
+                    Amalgamator amalgamator = new Amalgamator();
                     try
                     {
                         // The current A is snapshotted before the task runs, because fileInfoA is
                         // reassigned after each merge.
-                        FileInfo fileInfoAInner2 = fileInfoA;
+                        FileInfo currentFileInfoA = fileInfoA;
                         var start = System.DateTime.UtcNow;
                         await Task.Run(() =>
                         {
-                            manager.AmalgamateFiles(fileInfoAInner2.FullName, fileInfoB.FullName, outputFile, SchemaSet);
+                            amalgamator.AmalgamateFiles(currentFileInfoA.FullName, fileInfoB.FullName, outputFile, SchemaSet);
                         });
-                        NotifyUser($"Amalgamated {fileInfoAInner2.Name} and {fileInfoB.Name} in {System.DateTime.UtcNow - start}");
+                        NotifyUser($"Amalgamated {currentFileInfoA.Name} and {fileInfoB.Name} in {System.DateTime.UtcNow - start}");
                     }
                     catch(System.Exception)
                     {

@@ -35,7 +35,7 @@ namespace Lorvivo.AmalgamationTool.Telemetry
         public string GetProviderFromMergeFile(string mergeFileName)
         {
             string uKPRN = "Unidentifiable";
-            string aIM = "Unidentifiable";
+            string recId = "Unidentifiable";
 
             var xml = new XmlDocument();
 
@@ -49,7 +49,7 @@ namespace Lorvivo.AmalgamationTool.Telemetry
                     Regex rxRECID = new Regex(@"(?<!\d)\d{5}(?!\d)");
                     if (rxRECID.IsMatch(recList[i].InnerXml))
                     {
-                        aIM = recList[i].InnerXml;
+                        recId = recList[i].InnerXml;
                         break;
                     }
                 }
@@ -70,7 +70,7 @@ namespace Lorvivo.AmalgamationTool.Telemetry
             {
             }
 
-            return aIM + " - " + uKPRN;
+            return recId + " - " + uKPRN;
         }
     }
 }

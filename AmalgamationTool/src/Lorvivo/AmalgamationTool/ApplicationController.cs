@@ -16,6 +16,7 @@ using Lorvivo.AmalgamationTool.Misc;
 using Lorvivo.AmalgamationTool.Schema;
 using Lorvivo.AmalgamationTool.Session;
 using Lorvivo.AmalgamationTool.Telemetry;
+using Lorvivo.AmalgamationTool.Tracing.Application;
 using Action = System.Action;
 
 namespace Lorvivo.AmalgamationTool
@@ -55,7 +56,7 @@ namespace Lorvivo.AmalgamationTool
 		{
 			// Create and initialise the Tracing/Logging service
 			ITraceService traceService = new TraceService();
-			_trace = traceService["Application"];
+			_trace = traceService[TraceSources.ApplicationSource];
 
 			// Register the services
 			ServiceLocator.Instance.RegisterService(typeof(ITraceService), traceService);
@@ -177,14 +178,13 @@ namespace Lorvivo.AmalgamationTool
 				{
 					Bump(this, "Amalgamating ...");
 					await _sessionManager.AmalgamateFiles(fileName, _telemetryLogger);
-					var mergeFile = new TelemetryLogger();
-					var type = mergeFile.GetProviderFromMergeFile(fileName);
+					var provider = _telemetryLogger.GetProviderFromMergeFile(fileName);
 					var properties = new Dictionary<string, string> {
 							{"Processing Errors" , _errorCount.ToString()},
 							{"Processing Warnings", _warningCount.ToString()}
 							};
 					// The event name is prefixed with the provider read back from the output file.
-					_telemetryLogger.LogTelemetry(type + " Processing Complete", properties);
+					_telemetryLogger.LogTelemetry(provider + " Processing Complete", properties);
 					NotifyUser(string.Format("Complete: {0} errors; {1} warnings", _errorCount, _warningCount));
 				}
 				catch (FatalAmalgamationException ex)

@@ -62,8 +62,7 @@ namespace Lorvivo.AmalgamationTool.Controls
 				foreach (var item in error.Errors)
 				{
 					//Show error
-					var item1 = new ErrorListItem(item) { Group = g };
-					_listView.Items.Add(item1);
+					_listView.Items.Add(new ErrorListItem(item) { Group = g });
 				}
 			}
 			else

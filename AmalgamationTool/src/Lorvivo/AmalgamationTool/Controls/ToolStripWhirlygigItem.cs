@@ -98,8 +98,7 @@ namespace Lorvivo.AmalgamationTool.Controls
 			}
 			else
 			{
-				var t = _stack.Peek();
-				Text = t.Label;
+				Text = _stack.Peek().Label;
 			}
 			Invalidate();
 		}
